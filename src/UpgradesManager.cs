@@ -141,12 +141,13 @@ public class UpgradesManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Production list overload. The generated list passed in is not used here; the production call
-    /// resolves to this overload since its levels are BigDouble.
+    /// Production list overload; the production call resolves to it since its levels are BigDouble.
+    /// Generated levels add to bought levels in the shown level, as in the int overload.
     /// </summary>
     void UpdateAllUI (List<Upgrades> upgrades, List<BigDouble> upgradeLevels, string[] upgradeNames, int index, int UpgradeID, string type, List<BigDouble> upgradeGenerate = null) {
         void UpdateUI (int ID) {
-            upgrades[ID].levelTxt.text = upgradeLevels[ID].ToString("F0");
+            BigDouble upgradeGen = upgradeGenerate == null ? 0 : upgradeGenerate[ID];
+            upgrades[ID].levelTxt.text = (upgradeLevels[ID] + upgradeGen).ToString("F0");
             upgrades[ID].costText.text = $"Cost: {UpgradeCost(type, ID):F0} Humans";
             upgrades[ID].nameTxt.text = upgradeNames[ID];
         }

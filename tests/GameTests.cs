@@ -61,6 +61,8 @@ public class GameTests {
 
         Assert.Contains("11 Humans/second", host.Run("wait 10"));
         Assert.Equal("10", Data.prodUpgrdsGenerated[0].ToString("F0"));
+        // The production row shows bought plus generated levels.
+        Assert.Contains("0: level 11 | +1 Human/sec", host.Run("tab Production"));
     }
 
     [Fact]
