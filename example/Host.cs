@@ -61,13 +61,13 @@ public class Host {
 
         navigation = Make<Navigation>();
         navigation.clickUpgrdsSelected = new GameObject();
-        navigation.prodUpgrdsSelcted = Make<Transform>(false).gameObject;
-        navigation.gemUpgrdSelec = Make<Transform>(false).gameObject;
+        navigation.prodUpgrdsSelcted = NewObject(false);
+        navigation.gemUpgrdSelec = NewObject(false);
         navigation.clickUpgrdsTiteTxt = Title("Click", Color.white);
         navigation.prodUpgrdsTiteTxt = Title("Production", Color.gray);
         navigation.genUpgrdTitleText = Title("Generator", Color.gray);
         navigation.homeScreen = new GameObject();
-        navigation.settingScreen = Make<Transform>(false).gameObject;
+        navigation.settingScreen = NewObject(false);
 
         behaviours = new MonoBehaviour[] { game, upgrades, prestige, navigation };
         Call("Awake");
@@ -75,11 +75,14 @@ public class Host {
         Call("Update");
     }
 
-    static T Make<T> (bool active = true) where T : Component, new() {
-        var owner = new GameObject();
-        owner.SetActive(active);
-        return owner.AddComponent<T>();
+    static GameObject NewObject (bool active) {
+        var gameObject = new GameObject();
+        gameObject.SetActive(active);
+        return gameObject;
     }
+
+    static T Make<T> (bool active = true) where T : Component, new()
+        => NewObject(active).AddComponent<T>();
 
     static TextMeshProUGUI Title (string text, Color color) {
         var title = Make<TextMeshProUGUI>();
@@ -141,14 +144,15 @@ public class Host {
     public string Screen () {
         string screen = navigation.homeScreen.activeSelf ? "Home" : navigation.settingScreen.activeSelf ? "Settings" : "none";
         var titles = new[] { navigation.clickUpgrdsTiteTxt, navigation.prodUpgrdsTiteTxt, navigation.genUpgrdTitleText };
-        string tab = titles.FirstOrDefault(title => title.color == Color.white)?.text ?? "none";
+        string whiteTitle = titles.FirstOrDefault(title => title.color == Color.white)?.text ?? "none";
         var lines = new List<string> {
             $"[{screen}] " + string.Join(" | ", gameTexts.Select(text => text.text)),
             $"{prestige.PrestigeGainsText.text.Replace('\n', ' ')} | {prestige.PrestigeCurrencyText.text} | dialog {(prestige.PrestigeConfirmation.activeSelf ? "open" : "closed")}",
-            $"tab {tab}"
+            $"tab {whiteTitle}"
         };
-        if (OpenTab() >= 0)
-            foreach (var row in upgrades.UpgradeHandlers[OpenTab()].Upgrades.Where(row => row.gameObject.activeSelf))
+        int tab = OpenTab();
+        if (tab >= 0)
+            foreach (var row in upgrades.UpgradeHandlers[tab].Upgrades.Where(row => row.gameObject.activeSelf))
                 lines.Add($"  {row.upgradeID}: level {row.levelTxt.text} | {row.nameTxt.text} | {row.costText.text}");
         return string.Join("\n", lines);
     }
