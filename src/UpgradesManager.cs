@@ -206,24 +206,24 @@ public class UpgradesManager : MonoBehaviour
         UpdateUpgradeUI("click", UpgradeID);
     }
 
-    void Buy (List<int> upgrageLevels, string type, int UpgradeID) {
+    void Buy (List<int> upgradeLevels, string type, int UpgradeID) {
         GameData data = GameController.instance.gameData;
 
         // Cost is read before the level rises, so the price paid is the one shown.
         if (data.humans >= UpgradeCost(type, UpgradeID)) {
             data.humans -= UpgradeCost(type, UpgradeID);
-            upgrageLevels[UpgradeID]++;
+            upgradeLevels[UpgradeID]++;
         }
         // Refreshes the row even when the purchase failed.
         UpdateUpgradeUI(type, UpgradeID);
     }
     
-    void Buy (List<BigDouble> upgrageLevels, string type, int UpgradeID) {
+    void Buy (List<BigDouble> upgradeLevels, string type, int UpgradeID) {
         GameData data = GameController.instance.gameData;
 
         if (data.humans >= UpgradeCost(type, UpgradeID)) {
             data.humans -= UpgradeCost(type, UpgradeID);
-            upgrageLevels[UpgradeID] += 1;
+            upgradeLevels[UpgradeID] += 1;
         }
         UpdateUpgradeUI(type, UpgradeID);
     }
