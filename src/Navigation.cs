@@ -29,7 +29,7 @@ public class Navigation : MonoBehaviour
     /// Resets every tab to hidden and grey, then shows and whitens only the matching one; an
     /// unknown name leaves all hidden.
     /// </summary>
-    public void SwitchUPgrades (string locations) {
+    public void SwitchUPgrades (string location) {
         //All Upgrade Scrolls
         UpgradesManager.instance.UpgradeHandlers[0].UpgradesScroll.gameObject.SetActive(false);
         UpgradesManager.instance.UpgradeHandlers[1].UpgradesScroll.gameObject.SetActive(false);
@@ -44,7 +44,7 @@ public class Navigation : MonoBehaviour
         prodUpgrdsTiteTxt.color = Color.gray;
         genUpgrdTitleText.color = Color.gray;
 
-        switch (locations) {
+        switch (location) {
             case "Click":
                 clickUpgrdsSelected.SetActive(true);
                 UpgradesManager.instance.UpgradeHandlers[0].UpgradesScroll.gameObject.SetActive(true);
