@@ -183,10 +183,10 @@ public class UpgradesManager : MonoBehaviour
         => UpgradeHandlers[index].UpgradesBaseCost[UpgradeID] * BigDouble.Pow(UpgradeHandlers[index].UpgradesCostMulti[UpgradeID], levels[UpgradeID]);
 
     /// <summary>
-    /// Same formula for int levels, cast to BigDouble for Pow.
+    /// Same formula for int levels.
     /// </summary>
     BigDouble UpgradeCost_Int (int index, List<int> levels, int UpgradeID)
-        => UpgradeHandlers[index].UpgradesBaseCost[UpgradeID] * BigDouble.Pow(UpgradeHandlers[index].UpgradesCostMulti[UpgradeID], (BigDouble)levels[UpgradeID]);
+        => UpgradeHandlers[index].UpgradesBaseCost[UpgradeID] * BigDouble.Pow(UpgradeHandlers[index].UpgradesCostMulti[UpgradeID], levels[UpgradeID]);
 
     public void BuyUpgrade (string type, int UpgradeID) {
         GameData data = GameController.instance.gameData;
